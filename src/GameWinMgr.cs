@@ -353,10 +353,9 @@ public class GameWinMgr : MonoBehaviour {
             float money1 = float.Parse(levelData.redNumMin);
             float money2 = float.Parse(levelData.redNumMax);
 
-            // The draw runs from 1 to 100, and the strict less-than means a levelProb of 10 gives
-            // a 9% chance.
+            // The draw runs from 1 to 100, so a levelProb of 10 gives a 10% chance.
             int pRand = UnityEngine.Random.Range(1, 101);
-            if (pRand < levelProb)
+            if (pRand <= levelProb)
             {
                 float redMoney = UnityEngine.Random.Range(money1, money2);
                 RedPacketControl.Instance.ShowRedPacket(

@@ -128,6 +128,9 @@ public class GameplayTests : GameTest
         Assert.True(GameControl.Instance.isMain);
         Assert.Equal("关卡2", MainModelControl.Instance.levelTitle.text);
         Assert.Equal("15", Number(MainModelControl.Instance.numPosition));
+
+        Start();
+        Assert.Equal(15, Diamonds());
         Play();
         Assert.Equal("关卡2", GameModelControl.Instance.levelTitle.text);
         Assert.Equal(12, GemMgr.Instance.baseGemList.Count);
