@@ -367,7 +367,6 @@ namespace UnityEngine
         internal static double now;
         public static float timeScale = 1;
         public static float deltaTime { get; private set; }
-        public static float time => (float)now;
         public static int frameCount { get; private set; }
 
         internal static void Tick(float dt)
@@ -588,7 +587,6 @@ namespace UnityEngine
             get { if (!own && shared != null) { shared = new Material(shared); own = true; } return shared; }
             set { shared = value; own = false; }
         }
-        public Material sharedMaterial => shared;
     }
 
     public class AudioSource : Behaviour
