@@ -384,7 +384,8 @@ namespace UnityEngine
 
         public static void Advance(float seconds)
         {
-            for (int i = 0; i < Math.Ceiling(seconds / frameTime - 1e-4); i++) Frame(frameTime);
+            double frames = Math.Ceiling(seconds / frameTime - 1e-4);
+            for (int i = 0; i < frames; i++) Frame(frameTime);
         }
 
         public static void Frame(float dt)
@@ -425,14 +426,15 @@ namespace UnityEngine
         internal static void Step()
         {
             var all = SceneManager.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<SphereCollider>()).ToList();
+            var centers = all.Select(c => c.transform.TransformPoint(c.center)).ToList();
+            var radii = all.Select(c => c.radius * Max(c.transform.lossyScale)).ToList();
             var now = new HashSet<(SphereCollider, SphereCollider)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     SphereCollider a = all[i], b = all[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
-                    float reach = a.radius * Max(a.transform.lossyScale) + b.radius * Max(b.transform.lossyScale);
-                    if ((a.transform.TransformPoint(a.center) - b.transform.TransformPoint(b.center)).magnitude >= reach) continue;
+                    if ((centers[i] - centers[j]).magnitude >= radii[i] + radii[j]) continue;
                     now.Add((a, b));
                     if (touching.Contains((a, b))) continue;
                     a.gameObject.SendMessage("OnTriggerEnter", b);
