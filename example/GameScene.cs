@@ -110,7 +110,7 @@ public static class GameScene
         main.bottomModel = Go("Bottom", go);
         main.levelTitle = Txt(main.topModel, "LevelTitle");
         main.mGift = Go("Gift", main.topModel);
-        for (int i = 1; i <= 5; i++)
+        for (int i = 1; i <= 4; i++)
         {
             var entry = Add<MainLevel>(main.topModel, "MainLevel" + i);
             entry.bg = entry.gameObject.AddComponent<Image>();

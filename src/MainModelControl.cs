@@ -204,8 +204,8 @@ public class MainModelControl : MonoBehaviour
 
         // 获取组Id
         int levelGroup = GameControl.Instance.level / (levelList.Count + 1);
-        // A remainder of 0 means the level ends the previous group. For example, level 6 gives 6/6
-        // = 1, which is decremented to group 0.
+        // A remainder of 0 means the level ends the previous group. For example, with four entries
+        // level 5 gives 5/5 = 1, which is decremented to group 0.
         if (GameControl.Instance.level % (levelList.Count + 1) == 0)
         {
             levelGroup = levelGroup - 1;
@@ -219,7 +219,8 @@ public class MainModelControl : MonoBehaviour
 
             for (int i = 0; i < levelList.Count; i++)
             {
-                // Entry labels advance by a fixed 5 per group. For group 1, they are 6 to 10.
+                // Entry labels advance by a fixed 5 per group. For group 1, they are 6 to 9, and 10 is
+                // the gift.
                 int tempLevel = levelGroup * 5 + i + 1;
                 levelList[i].UpdateState(MainLevelState.Finish, tempLevel);
             }
@@ -232,7 +233,7 @@ public class MainModelControl : MonoBehaviour
             mGift.transform.localScale = Vector3.one;
 
             // Entries before this index show Finish, and the entry at this index is lit. For level
-            // 9 with 5 entries, this is 9 % 6 - 1 = 2.
+            // 8 with 4 entries, this is 8 % 5 - 1 = 2.
             int status = (GameControl.Instance.level % (levelList.Count + 1) - 1);
             for (int i = 0; i < levelList.Count; i++)
             {

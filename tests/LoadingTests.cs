@@ -22,11 +22,32 @@ public class LoadingTests : GameTest
         var main = MainModelControl.Instance;
         Assert.True(main.gameObject.activeSelf);
         Assert.Equal("关卡1", main.levelTitle.text);
-        Assert.Equal(new[] { "1", "2", "3", "4", "5" }, main.levelList.Select(l => l.levelText.text));
+        Assert.Equal(new[] { "1", "2", "3", "4" }, main.levelList.Select(l => l.levelText.text));
         Assert.Equal(MainLevelState.Light, main.levelList[0].state);
         Assert.Equal("0", Number(main.numPosition));
         Assert.Equal(9, GemMgr.Instance.baseGemList.Count);
         Assert.All(GemMgr.Instance.baseGemList, g => Assert.Equal(g.gemColor.ToString(), g.mMeshRenderer.material.name));
+    }
+
+    [Fact]
+    public void MainScreenLightsTheSavedLevelAndPulsesTheGiftOnTheFifthOfABlock()
+    {
+        Set(LocalDataName.level, "7");
+        Start();
+        var main = MainModelControl.Instance;
+        Assert.Equal("关卡7", main.levelTitle.text);
+        Assert.Equal(new[] { "6:Finish", "7:Light", "8:Default", "9:Default" }, main.levelList.Select(l => l.levelText.text + ":" + l.state));
+        Wait(0.25f);
+        Assert.Equal(1, main.mGift.transform.localScale.x);
+
+        Set(LocalDataName.level, "5");
+        Start();
+        main = MainModelControl.Instance;
+        Assert.Equal("关卡5", main.levelTitle.text);
+        Assert.Equal(new[] { "1", "2", "3", "4" }, main.levelList.Select(l => l.levelText.text));
+        Assert.All(main.levelList, l => Assert.Equal(MainLevelState.Finish, l.state));
+        Wait(0.25f);
+        Assert.InRange(main.mGift.transform.localScale.x, 0.9f, 0.99f);
     }
 
     [Fact]
