@@ -24,8 +24,17 @@ public class AdControl : MonoBehaviour
         instance = this;
     }
 
+    /// <summary>
+    /// 等待激励视频的场景，回调后清空
+    /// </summary>
+    private string waitVideoSituation;
+
     public void ShowAd(AdType type, AdSituation situation)
     {
+        if (type == AdType.reward_video)
+        {
+            waitVideoSituation = situation.ToString();
+        }
         AndroidStudioControl.Instance.SendShowAd(type, situation);
     }
 
@@ -39,7 +48,14 @@ public class AdControl : MonoBehaviour
     /// </summary>
     public void RewardVideoOver(string situation)
     {
-        switch ((AdSituation)Enum.Parse(typeof(AdSituation), situation))
+        // 只执行正在等待、还没回调过的场景
+        AdSituation? asked = null;
+        if (situation != null && situation == waitVideoSituation)
+        {
+            asked = (AdSituation)Enum.Parse(typeof(AdSituation), situation);
+            waitVideoSituation = null;
+        }
+        switch (asked)
         {
             case AdSituation.cj_win:
                 WindowsControl.Instance.gameWinMgr.DoblueReceiveBtnOnClikVideoEvent();

@@ -130,6 +130,7 @@ public class GameWinMgr : MonoBehaviour {
         masonryText.gameObject.SetActive(false);
         doblueReceiveBtn.gameObject.SetActive(false);
         doblueReceiveBtn.GetComponent<Button>().interactable = true;
+        receiveBtn.gameObject.SetActive(false);
 
         UpdateGiftInfo(true);
 
@@ -286,6 +287,10 @@ public class GameWinMgr : MonoBehaviour {
         doblueReceiveBtn.color = new Color(doblueReceiveBtn.color.r, doblueReceiveBtn.color.g, doblueReceiveBtn.color.b, 0);
         doblueReceiveBtn.DOFade(1f, fadeTime);
         yield return new WaitForSeconds(waitShowTime);
+
+        receiveBtn.gameObject.SetActive(true);
+        receiveBtn.color = new Color(receiveBtn.color.r, receiveBtn.color.g, receiveBtn.color.b, 0);
+        receiveBtn.DOFade(1f, fadeTime);
     }
 
 

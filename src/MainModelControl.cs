@@ -292,12 +292,12 @@ public class MainModelControl : MonoBehaviour
     /// <returns></returns>
     private IEnumerator UpdateOnlineReward()
     {
-        // The starting value is the current reward type, so the icons only switch when the type
-        // changes after entry.
+        // The starting value is the opposite of the current reward type, so the first pass shows
+        // the icons of the current type and later passes switch them when the type changes.
         bool rewardIsRedPacket = false;
         if (RedPacketControl.Instance.isRedPacket)
         {
-            rewardIsRedPacket = OnlineRewardMgr.Instance.RewardIsRedPacket();
+            rewardIsRedPacket = !OnlineRewardMgr.Instance.RewardIsRedPacket();
         }
 
         while (true)

@@ -65,7 +65,6 @@ public class ReviveMgr : MonoBehaviour
         {
             if (isStop)
             {
-                GameControl.Instance.ReviveGame();
                 break;
             }
             tempTime += 0.25;
@@ -78,6 +77,7 @@ public class ReviveMgr : MonoBehaviour
         // like a close (type 2).
         if (isStop)
         {
+            GameControl.Instance.ReviveGame();
             WindowsControl.Instance.CloseTween(gameObject, mParent);
         }
         else
@@ -168,8 +168,7 @@ public class ReviveMgr : MonoBehaviour
             return;
         }
         isCloseBtn = true;
-        // isStop stays false, so the still-running countdown coroutine keeps ticking after this
-        // close.
+        StopAllCoroutines();
         SendAndroidApi(2);
         SoundControl.Instance.Play(SoundName.button);
         WindowsControl.Instance.ShowGameFail();

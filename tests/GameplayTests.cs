@@ -121,6 +121,8 @@ public class GameplayTests : GameTest
         Start();
         Play();
         Win();
+        Assert.Equal("no button WinReceiveBtn on screen", GameScene.Click("WinReceiveBtn"));
+        Wait(3);
         Click("WinReceiveBtn");
         Wait(2);
         Assert.Equal(15, Diamonds());
@@ -204,6 +206,30 @@ public class GameplayTests : GameTest
         Assert.False(Open(WindowsControl.Instance.reviveMgr));
         Assert.True(Open(WindowsControl.Instance.gameFailMgr));
         Assert.True(Sent("SendTrackEventApi level_revival {\"revival_id\":1,\"revival_type\":2}"));
+    }
+
+    [Fact]
+    public void ReviveInTheCountdownsLastQuarterSecondRevivesAndACloseThenFailsOnce()
+    {
+        Start();
+        Play();
+        GemMgr.Instance.GameLose();
+        Wait(4.8f);
+        Click("ReviveVideoBtn");
+        GameScene.Send("AdControl", "RewardVideoOver", "cj_revival");
+        Wait(1);
+        Assert.Equal(15, ShootBallMgr.Instance.shootBallNum);
+        Assert.True(Clock.isRun && GemMgr.Instance.isCanHit);
+
+        Start();
+        Play();
+        AndroidJavaObject.calls.Clear();
+        GemMgr.Instance.GameLose();
+        Wait(4.8f);
+        Click("ReviveCloseBtn");
+        Wait(1);
+        Assert.Single(AndroidJavaObject.calls, c => c.StartsWith("SendTrackEventApi level_revival"));
+        Assert.True(Open(WindowsControl.Instance.gameFailMgr));
     }
 
     [Fact]

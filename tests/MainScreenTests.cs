@@ -70,6 +70,22 @@ public class MainScreenTests : GameTest
     }
 
     [Fact]
+    public void RewardVideoEndThatNobodyAskedForPaysNothing()
+    {
+        Start();
+        GameScene.Send("AdControl", "RewardVideoOver", "cj_sign_in");
+        GameScene.Send("AdControl", "RewardVideoOver", "no_such_situation");
+        Assert.Equal(0, Diamonds());
+        Click("SignBtn");
+        Click("SignDoubleBtn");
+        GameScene.Send("AdControl", "RewardVideoOver", "cj_win");
+        GameScene.Send("AdControl", "RewardVideoOver", "cj_sign_in");
+        GameScene.Send("AdControl", "RewardVideoOver", "cj_sign_in");
+        Assert.Equal(20, Diamonds());
+        Assert.Equal("1", PlayerPrefs.GetString("signNum", null));
+    }
+
+    [Fact]
     public void TurntableDrawsTheFirstSpinOfADayFromTheFirstTableAndLaterOnesFromTheSecond()
     {
         Start();

@@ -24,6 +24,7 @@ public class RedPacketTests : GameTest
     {
         Start(redPacket: true);
         Assert.True(OnlineRewardMgr.Instance.RewardIsRedPacket());
+        Assert.True(MainModelControl.Instance.onlineRedPacketImg.activeSelf);
         Wait(30);
         Click("OnlineRewardBtn");
         Assert.False(Open(RedPacketControl.Instance.mRedPacketMgr));
