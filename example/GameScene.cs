@@ -250,6 +250,10 @@ public static class GameScene
         model.btn = button;
         model.btnImage = button.GetComponent<Image>();
         model.pointBtnImage = Img(button.gameObject, "Point");
+        // As the prefab stands: off (isOpen false), so SetState(false) leaves it as it is.
+        model.btnImage.sprite = setting.btnImageList[0];
+        model.pointBtnImage.sprite = setting.pointBtnImageList[0];
+        model.pointBtnImage.transform.localPosition = new Vector3(-30, -0.64f, 0);
         return model;
     }
 
@@ -328,18 +332,27 @@ public static class GameScene
     public static string State()
     {
         var game = GameControl.Instance;
+        var main = MainModelControl.Instance;
+        var setting = WindowsControl.Instance.settingMgr;
         var lines = new List<string>
         {
             "level: " + game.level + "   diamonds: " + DiamondControl.Instance.DiamondNum() + "   screen: " + (game.isMain ? "main" : "game")
-                + "   time scale: " + Time.timeScale + "   loadOver: " + ResourcesMgr.Instance.loadOver,
-            "main title: " + MainModelControl.Instance.levelTitle.text + "   entries: "
-                + string.Join(" ", MainModelControl.Instance.levelList.Select(l => l.levelText.text + ":" + l.state)),
+                + "   time scale: " + Time.timeScale + "   loadOver: " + ResourcesMgr.Instance.loadOver
+                + "   agreement: " + (game.noAgreen.activeSelf ? "shown" : "hidden") + "   music: " + (SoundControl.Instance.bgmSource.isPlaying ? "playing" : "off"),
+            "main title: " + main.levelTitle.text + "   entries: " + string.Join(" ", main.levelList.Select(l => l.levelText.text + ":" + l.state))
+                + "   gift scale: " + main.mGift.transform.localScale.x.ToString("0.00") + "   diamonds shown: " + Shown(main.numPosition),
+            "online: bar " + main.onlineProgress.fillAmount.ToString("0.00") + " icon " + (main.onlineRedPacketImg.activeSelf ? "red packet" : "diamond " + Shown(main.onlineRewardNumPosition))
+                + (game.mConfigData == null ? "" : "   reward now: " + OnlineRewardMgr.Instance.GetRewardDiamondNum()),
             "balls: " + ShootBallMgr.Instance.shootBallNum + "   ball colour: " + ShootBallMgr.Instance.nowColor
                 + "   time left: " + GameModelControl.Instance.countDownModel.countDownText.text + "   drag: " + game.playerDrag
-                + "   online: " + OnlineRewardMgr.Instance.GetRewardDiamondNum(),
+                + "   game diamonds shown: " + Shown(GameModelControl.Instance.diamondModelMgr.numPosition),
             "windows: " + string.Join(" ", WindowsControl.Instance.GetComponentsInChildren<MonoBehaviour>()
                 .Where(m => m.transform.parent == WindowsControl.Instance.transform && !(m is TipsMgr) && !(m is GetAnimationMgr))
-                .Select(m => m.name)),
+                .Select(m => m.name))
+                + "   tips: " + string.Join(" | ", WindowsControl.Instance.tipsMgr.GetComponentsInChildren<TipsPrefab>().Select(t => t.mText.text)),
+            "settings: " + string.Join(" ", new[] { setting.soundBtn, setting.bgmBtn, setting.shockBtn }
+                .Select(b => b.name.Replace("Setting", "").Replace("Btn", "").ToLower() + ": " + b.btnImage.sprite?.name + " " + b.pointBtnImage.sprite?.name + " x" + b.pointBtnImage.transform.localPosition.x))
+                + "   " + setting.mPid.text + "   " + setting.mVer.text,
             "gems: " + string.Join(" ", GemMgr.Instance.baseGemList.Select(g => g.name + ":" + g.gemColor))
                 + "   model turned: " + (GemMgr.Instance.modelParent.childCount > 0 ? GemMgr.Instance.modelParent.GetChild(0).localEulerAngles.y : 0),
         };
@@ -350,4 +363,7 @@ public static class GameScene
         }
         return string.Join("\n", lines);
     }
+
+    /// <summary>The number that a NumberPrefab under this position shows, "-" before there is one.</summary>
+    static string Shown(GameObject position) => position.GetComponentsInChildren<NumberPrefab>(true).FirstOrDefault()?.mText.text ?? "-";
 }
