@@ -365,5 +365,5 @@ public static class GameScene
     }
 
     /// <summary>The number that a NumberPrefab under this position shows, "-" before there is one.</summary>
-    static string Shown(GameObject position) => position.GetComponentsInChildren<NumberPrefab>(true).FirstOrDefault()?.mText.text ?? "-";
+    public static string Shown(GameObject position) => position.GetComponentsInChildren<NumberPrefab>(true).FirstOrDefault()?.mText.text ?? "-";
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -27,13 +26,13 @@ public class AdControl : MonoBehaviour
     /// <summary>
     /// 等待激励视频的场景，回调后清空
     /// </summary>
-    private string waitVideoSituation;
+    private AdSituation? waitVideoSituation;
 
     public void ShowAd(AdType type, AdSituation situation)
     {
         if (type == AdType.reward_video)
         {
-            waitVideoSituation = situation.ToString();
+            waitVideoSituation = situation;
         }
         AndroidStudioControl.Instance.SendShowAd(type, situation);
     }
@@ -50,9 +49,9 @@ public class AdControl : MonoBehaviour
     {
         // 只执行正在等待、还没回调过的场景
         AdSituation? asked = null;
-        if (situation != null && situation == waitVideoSituation)
+        if (waitVideoSituation != null && waitVideoSituation.ToString() == situation)
         {
-            asked = (AdSituation)Enum.Parse(typeof(AdSituation), situation);
+            asked = waitVideoSituation;
             waitVideoSituation = null;
         }
         switch (asked)

@@ -75,7 +75,7 @@ public abstract class GameTest : IDisposable
     protected static bool Open(MonoBehaviour window) => window.gameObject.activeSelf;
 
     /// <summary>The number that a NumberPrefab under this position shows.</summary>
-    protected static string Number(GameObject position) => position.GetComponentsInChildren<UnityEngine.UI.Text>(true)[0].text;
+    protected static string Number(GameObject position) => GameScene.Shown(position);
 
     protected static bool Sent(string call) => AndroidJavaObject.calls.Contains(call);
 
