@@ -163,7 +163,7 @@ public class GameControl : MonoBehaviour
     /// </summary>
     private IEnumerator LoadLevelData(string path, LoadDataType type)
     {
-        UnityWebRequest request = UnityWebRequest.Get(path);
+        using UnityWebRequest request = UnityWebRequest.Get(path);
         yield return request.SendWebRequest();
         if (request.error != null)
         {

@@ -277,8 +277,8 @@ public class GameWinMgr : MonoBehaviour {
         masonry.color = new Color(masonry.color.r, masonry.color.g, masonry.color.b, 0);
         masonry.DOFade(1f, fadeTime);
 
-        masonryText.color = new Color(masonry.color.r, masonry.color.g, masonry.color.b, 0);
-        masonryText.DOColor(new Color(masonry.color.r, masonry.color.g, masonry.color.b, 1f), fadeTime);
+        masonryText.color = new Color(masonryText.color.r, masonryText.color.g, masonryText.color.b, 0);
+        masonryText.DOColor(new Color(masonryText.color.r, masonryText.color.g, masonryText.color.b, 1f), fadeTime);
     }
 
     IEnumerator ShowBtns()

@@ -38,10 +38,10 @@ public class SignMgr : MonoBehaviour
         isReceiveBtn = false;
         isDoubleReceiveBtn = false;
         WindowsControl.Instance.ShowTween(gameObject, mParent);
+        isSign = ToDaySign();
+        UpdateSignRewardData();
         if (numberPrefab == null)
         {
-            isSign = ToDaySign();
-            UpdateSignRewardData();
             // One full turn per 60 s, looping forever.
             Tweener pTweener = mLight.transform.DORotate(new Vector3(0, 0, -360), 60, RotateMode.FastBeyond360);
             pTweener.SetEase(Ease.Linear);

@@ -51,7 +51,7 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : System.IDisposable
     {
         readonly string url;
         public string error { get; private set; }
@@ -68,5 +68,8 @@ namespace UnityEngine.Networking
             else error = "Cannot connect to destination host";
             return new UnityWebRequestAsyncOperation();
         }
+
+        /// <summary>Drops the read text.</summary>
+        public void Dispose() => downloadHandler.text = null;
     }
 }
