@@ -90,15 +90,15 @@ public class GameWinMgr : MonoBehaviour {
 
     void DoblueReceiveBtnTweenAction()
     {
-        Sequence my_problems = DOTween.Sequence();
+        Sequence sequence = DOTween.Sequence();
         Tween a = doblueReceiveBtn.transform.DOScale(0.98f, 0.5f);
         Tween b = doblueReceiveBtn.transform.DOScale(1f, 0.5f);
-        my_problems.Append(a);
-        my_problems.Append(b);
-        my_problems.SetEase(Ease.Linear);
+        sequence.Append(a);
+        sequence.Append(b);
+        sequence.SetEase(Ease.Linear);
         // A loop count of -1 repeats forever; the scale pulse between 0.98 and 1 runs for the
         // lifetime of the object.
-        my_problems.SetLoops(-1);
+        sequence.SetLoops(-1);
     }
 
     void GiftLightTweenAction()
@@ -168,18 +168,18 @@ public class GameWinMgr : MonoBehaviour {
             starList[i].SetActive(true);
             starList[i].transform.localScale = Vector3.zero;
 
-            Sequence my_problems = DOTween.Sequence();
+            Sequence sequence = DOTween.Sequence();
             Tween t1 = starList[i].transform.DOScale(new Vector3(2, 2, 2), scaleTime);
             Tween t2 = starList[i].transform.DOScale(Vector3.one, scaleTime / 2);
-            my_problems.Append(t1);
-            my_problems.Append(t2);
+            sequence.Append(t1);
+            sequence.Append(t2);
 
 
             // The follow-up steps are hung on the last star's animation, so the gift bar, reward
             // and buttons start only after every star has popped.
             if (i == GameModelControl.Instance.NowStarNum() - 1)
             {
-                my_problems.OnComplete(() =>
+                sequence.OnComplete(() =>
                 {
                     UpdateGiftInfo(false);
                     ShowMasonry();

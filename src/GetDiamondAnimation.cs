@@ -12,7 +12,7 @@ public class GetDiamondAnimation : MonoBehaviour
     {
         diamondImage.transform.position = createPos;
         diamondImage.transform.localScale = Vector3.zero;
-        Sequence my_problems = DOTween.Sequence();
+        Sequence sequence = DOTween.Sequence();
         Tween t1 = diamondImage.transform.DOScale(1.2f,0.12f);
         Tween t2 = diamondImage.transform.DOScale(0.9f,0.07f);
 
@@ -28,12 +28,12 @@ public class GetDiamondAnimation : MonoBehaviour
         path[2] = targetPos;
         // The path takes 0.8 s after a 0.19 s pop; the ease applies to the whole sequence.
         Tween t3 = diamondImage.transform.DOPath(path, animationTime, PathType.CatmullRom,PathMode.Full3D,10,null);
-        my_problems.Append(t1);
-        my_problems.Append(t2);
-        my_problems.Append(t3);
-        my_problems.SetEase(Ease.Linear);
+        sequence.Append(t1);
+        sequence.Append(t2);
+        sequence.Append(t3);
+        sequence.SetEase(Ease.Linear);
 
-        my_problems.OnComplete(() =>
+        sequence.OnComplete(() =>
         {
             StartCoroutine(StartRecycle(rewardNum, add, type));
         });
