@@ -147,7 +147,7 @@ public class BaseGem : MonoBehaviour
             GemMgr.Instance.UpdateChangeBaseGemNum(false);
         }
         gemColor = newColor;
-        childrenScaleObj.transform.localScale = Vector3.one;
+        childrenScaleObj.localScale = Vector3.one;
         // The alpha of 150/255 only lasts while the pulse runs. OnComplete loads a fresh material
         // for the new colour.
         mMeshRenderer.material.color = new Color(mMeshRenderer.material.color.r, mMeshRenderer.material.color.g, mMeshRenderer.material.color.b, 150f / 255);//降低透明度
@@ -196,7 +196,7 @@ public class BaseGem : MonoBehaviour
         mSequece.SetEase(Ease.Linear);
         mSequece.OnComplete(() =>
         {
-            childrenScaleObj.transform.localScale = Vector3.one;
+            childrenScaleObj.localScale = Vector3.one;
             GemMgr.Instance.UpdatePlayOverTweenNum();
             childrenScaleObj.gameObject.SetActive(false);
         });

@@ -25,16 +25,16 @@ public class GetAnimationMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// Spawns showNum icons, showInterva seconds apart; only the first icon carries the add flag,
+    /// Spawns showNum icons, showInterval seconds apart; only the first icon carries the add flag,
     /// so the total is credited once rather than once per icon.
     /// </summary>
-    IEnumerator Play(Vector3 createPos, Vector3 targetPos, int rewardNum, int showNum, float showInterva, DiamondType type) {
+    IEnumerator Play(Vector3 createPos, Vector3 targetPos, int rewardNum, int showNum, float showInterval, DiamondType type) {
 
         for (int i=0;i< showNum;i++)
         {
-            yield return new WaitForSeconds(showInterva);
+            yield return new WaitForSeconds(showInterval);
             GetDiamondAnimation temp = CCObjectPool.Instance.GetObj(getDiamondAnimationPrefab, transform).GetComponent<GetDiamondAnimation>();
-            temp.Init(createPos, targetPos, rewardNum, i == 0 ? true : false, type);
+            temp.Init(createPos, targetPos, rewardNum, i == 0, type);
         }
 
 
