@@ -146,12 +146,12 @@ public class GemMgr : MonoBehaviour
             changeBaseGemNum--;
             if (changeBaseGemNum == 0)
             {
-                JudgeGemeWin();
+                JudgeGameWin();
             }
         }
     }
 
-    public void JudgeGemeWin()
+    public void JudgeGameWin()
     {
         // 暂停或结束时不判定，继续游戏时会再判定一次
         if (isOver || changeBaseGemNum > 0)

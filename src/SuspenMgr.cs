@@ -74,7 +74,7 @@ public class SuspenMgr : MonoBehaviour
         GemMgr.Instance.isCanHit = true;
         GemMgr.Instance.isOver = false;
         // Re-checks the win condition right away, in case it was met while paused.
-        GemMgr.Instance.JudgeGemeWin();
+        GemMgr.Instance.JudgeGameWin();
         GameControl.Instance.playerDrag = true;
         GameModelControl.Instance.SuspendCountDown(false);
         ShootBallMgr.Instance.isSuspend = false;
